@@ -291,7 +291,6 @@ public partial class OrderBook : BasePage
             {
                 Utility.SetAuthenticationStatus(true);
                 isShowMPIN = Utility.CheckSeconLevelAuthStatus(SessionManager.GetLoggedinUser.UserId, SessionManager.GetLoggedinUser.GroupId, false);
-                isShowMPIN = false;
             }
             if (isShowMPIN == true)
             {

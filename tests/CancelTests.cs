@@ -1,8 +1,8 @@
 [Collection("site")]
-public class CancelTests
+public class CancelTests(Site site)
 {
     [Fact]
-    public void MobileLinkShowsTheConfirmBoxWhereNoKeepsAndConfirmCancelsTheOrder()
+    public void MobileLinkShowsTheConfirmBoxWhereNoKeepsAndConfirmAsksForThePin()
     {
         var phone = new Browser("U1", phone: true);
         Assert.Contains("Type=C&amp;GWOrdNo=1006", phone.Html);
@@ -13,6 +13,9 @@ public class CancelTests
         Assert.Equal("Pending", phone.Orders["1006"]);
         phone.Get("OrderBook.aspx?Type=C&GWOrdNo=1006");
         phone.Post("btnConfirm", "Confirm");
+        Assert.Equal("Pending", new Browser("U1").Orders["1006"]);
+        phone.Post("__EVENTTARGET", "hpGenerateCipher");
+        phone.Post("txtOtp", site.Pin("U1"), "btnAuth", "Authenticate");
         Assert.Equal("Cancelled", phone.Orders["1006"]);
     }
 

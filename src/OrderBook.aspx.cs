@@ -29,7 +29,7 @@ public partial class OrderBook : BasePage
             IsTabletDevice = Utility.IsTabletDevice();
             strCSS = Utility.IncludeCSS("Grid");
             hpGenerateCipher.Text = ConfigManager.GENERATE_CIPHER_CAPTION;
-            lblAuthMsg.Text = strOtpMsg.ToString();
+            lblAuthMsg.Text = strOtpMsg;
             btnAuth.Text = ConfigManager.AUTHENTICATE_BUTTON_CAPTION;
             if (IsMobileRequest)
 			{
@@ -37,7 +37,7 @@ public partial class OrderBook : BasePage
                 OrderBookUC.SetColumnAttributes();
                 if (Request["LOGINALLOWEDERROR"] != null)
                 {
-                    lblErrorTxt.Text = Server.HtmlEncode(Request.QueryString["LOGINALLOWEDERROR"].ToString());
+                    lblErrorTxt.Text = Server.HtmlEncode(Request.QueryString["LOGINALLOWEDERROR"]);
                 }
                 else
                 {
@@ -176,7 +176,7 @@ public partial class OrderBook : BasePage
                 }
                 if (Request.QueryString["ScripDesc"] != null)
                 {
-                    string str = Request.QueryString["ScripDesc"].ToString();
+                    string str = Request.QueryString["ScripDesc"];
                     if (str.IndexOf("AMP;")!=-1)
                     {
                         str = str.Replace("AMP;", "&");
@@ -191,15 +191,15 @@ public partial class OrderBook : BasePage
                 {
                     if (Request.QueryString["Type"] != null && Request.QueryString["GWOrdNo"] != null)
                     {
-                        hidGatewayOrderNo.Value = Request.QueryString["GWOrdNo"].ToString();
+                        hidGatewayOrderNo.Value = Request.QueryString["GWOrdNo"];
 
-                        if (Request.QueryString["Type"].ToString() == "C")
+                        if (Request.QueryString["Type"] == "C")
                         {
-                            CancelOrder(Request.QueryString["GWOrdNo"].ToString());
+                            CancelOrder(Request.QueryString["GWOrdNo"]);
                         }
-                        else if (Request.QueryString["Type"].ToString() == "COMS")
+                        else if (Request.QueryString["Type"] == "COMS")
                         {
-                            CancelOrder(Request.QueryString["GWOrdNo"].ToString());
+                            CancelOrder(Request.QueryString["GWOrdNo"]);
                         }
                     }
                 }
@@ -359,7 +359,7 @@ public partial class OrderBook : BasePage
             strResponse = Utility.Authenticate(objUser.UserId, objUser.GroupId, strCipherCode, false, objUser.SSOEnabled, objUser.SSOAPPId, objUser.SSOInstanceId);
             if (strResponse.Length > 0)
             {
-                string[] strResponseArr = strResponse.Split(Convert.ToChar("|"));
+                string[] strResponseArr = strResponse.Split('|');
                 if (strResponseArr[0] == "0")
                 {
                     isAuthenticated = true;
@@ -400,7 +400,7 @@ public partial class OrderBook : BasePage
             divOrderBook1.Visible = false;
             User objUser = SessionManager.GetLoggedinUser;
             string strResponse = Utility.ReGenerateCipherCode(objUser.UserId, objUser.GroupId, ((int)OnlineTransMode.OrderEntry).ToString());
-            string[] strResponseArr = strResponse.Split(Convert.ToChar("|"));
+            string[] strResponseArr = strResponse.Split('|');
             if (strResponseArr[0] == "0" && strResponseArr[1] != "" && strResponseArr[2] != "")
             {
                 lblCipherMsg.Text = "Generated on " + strResponseArr[1] + " at " + strResponseArr[2];

@@ -33,7 +33,7 @@ public partial class OrderBook : BasePage
             btnAuth.Text = ConfigManager.AUTHENTICATE_BUTTON_CAPTION;
             if (IsMobileRequest)
 			{
-				((PageMenuMUC)PMUC1).CreatePageMenu("Reports");
+				PMUC1.CreatePageMenu("Reports");
                 OrderBookUC.SetColumnAttributes();
                 if (Request["LOGINALLOWEDERROR"] != null)
                 {
@@ -292,7 +292,7 @@ public partial class OrderBook : BasePage
                 Utility.SetAuthenticationStatus(true);
                 isShowMPIN = Utility.CheckSeconLevelAuthStatus(SessionManager.GetLoggedinUser.UserId, SessionManager.GetLoggedinUser.GroupId, false);
             }
-            if (isShowMPIN == true)
+            if (isShowMPIN)
             {
                 ShowHideAuthDetails(true, IsMobileRequest);
             }
